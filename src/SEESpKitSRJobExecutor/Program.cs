@@ -329,7 +329,7 @@ namespace SEESpKitSRJobExecutor
                 // The decrypted copy is converted when one exists, otherwise the original input.
                 converter.Init(new string[] { decryptedAudioFile ?? inputAudioFile });
                 MainReturnValue convertResult = converter.Convert();
-                if (convertResult != MainReturnValue.EC_ALL_OK)
+                if (convertResult != MainReturnValue.Success)
                 {
                     string msg = $@"Failed to convert audio file. Error reason: {convertResult}";
                     Trace.LogErrorC(msg);

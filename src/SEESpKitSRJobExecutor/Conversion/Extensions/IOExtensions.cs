@@ -9,13 +9,13 @@ namespace SEESpKitSRJobExecutor.Conversion.Extensions
 		public bool? IsFileExists;
 	}
 
-	class IOExtensions
+	static class IOExtensions
 	{
 		/// <summary>
 		/// Never throws; a failure while probing is returned in ExceptionCaught with IsFileExists
 		/// left null, so null means unknown rather than missing.
 		/// </summary>
-		internal static FileExistsResult FileExists(FileInfo m_sourceAudioFile)
+		internal static FileExistsResult FileExists(this FileInfo m_sourceAudioFile)
 		{
 			Exception exceptionToReturn = null;
 			bool? fileExists = null;

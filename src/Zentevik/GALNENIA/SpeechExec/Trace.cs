@@ -86,7 +86,7 @@ namespace Zentevik.GALNENIA.SpeechExec
 		/// <summary>
 		/// CallerMemberName fills functionName at compile time; callers should not pass it.
 		/// </summary>
-		internal static void LogC(string message, [CallerMemberName] string functionName = "")
+		internal static void LogC(string message = "", [CallerMemberName] string functionName = "")
 		{
 			if ((ModuleLogger != null) && (ModuleLogger.IsInfoEnabled))
 			{

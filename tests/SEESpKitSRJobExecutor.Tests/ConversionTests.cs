@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace SEESpKitSRJobExecutor.Tests
+{
+    public class ConversionTests
+    {
+        [Theory]
+        [InlineData("dictation.mp3")]
+        [InlineData("dictation.wma")]
+        [InlineData("dictation.dss")]
+        [InlineData("stereo.wav")]
+        public void TheDictationIsConvertedTo16KHzMono16BitPcmFirst(string dictation)
+        {
+            using (var job = new JobRun())
+            {
+                JobRun.Tool("ffmpeg", "-loglevel", "error", "-i", job.PathOf(job.Speak("spoken.wav")), "-ac", "2", "-ar", "44100",
+                    "-f", Path.GetExtension(dictation) == ".wma" ? "asf" : "wav", job.PathOf(dictation));
+                File.Delete(job.PathOf("spoken.wav"));
+                job.WriteJob(dictation).Run(job.JobFile);
+
+                job.AssertResult(0);
+                Assert.Contains(JobRun.RecognizedWord, job.Rtf);
+                byte[] header = File.ReadAllBytes(job.PathOf(Path.ChangeExtension(dictation, ".convertedwav")));
+                Assert.Equal(1, BitConverter.ToInt16(header, 20));
+                Assert.Equal(1, BitConverter.ToInt16(header, 22));
+                Assert.Equal(16000, BitConverter.ToInt32(header, 24));
+                Assert.Equal(16, BitConverter.ToInt16(header, 34));
+            }
+        }
+
+        [Fact]
+        public void AWavAlreadyInTheTargetFormatIsCopiedAsItIs()
+        {
+            using (var job = new JobRun())
+            {
+                JobRun.Tool("ffmpeg", "-loglevel", "error", "-i", job.PathOf(job.Speak("spoken.wav")), "-ac", "1", "-ar", "16000", "-c:a", "pcm_s16le", job.PathOf("dictation.wav"));
+                byte[] original = File.ReadAllBytes(job.PathOf("dictation.wav"));
+                job.WriteJob("dictation.wav").Run(job.JobFile);
+
+                job.AssertResult(0);
+                Assert.Contains("Conversion result: 23 ", job.Output);
+                Assert.Equal(original, File.ReadAllBytes(job.PathOf("dictation.convertedwav")));
+            }
+        }
+
+        [Theory]
+        [InlineData("dictation.ogg")]
+        [InlineData("noaudio.mp3")]
+        public void AnUnsupportedOrBrokenDictationFailsTheConversion(string dictation)
+        {
+            using (var job = new JobRun())
+            {
+                if (dictation == "noaudio.mp3")
+                {
+                    File.WriteAllText(job.PathOf(dictation), "this is no audio");
+                }
+                else
+                {
+                    JobRun.Tool("ffmpeg", "-loglevel", "error", "-i", job.PathOf(job.Speak("spoken.wav")), job.PathOf(dictation));
+                    File.Delete(job.PathOf("spoken.wav"));
+                }
+                job.WriteJob(dictation).Run(job.JobFile);
+
+                job.AssertResult(23);
+                Assert.Equal(new[] { "JobExecutionResults.json" }, job.Files);
+            }
+        }
+    }
+}
