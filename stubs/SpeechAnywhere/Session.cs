@@ -115,15 +115,19 @@ namespace Nuance.SpeechAnywhere.Internal
         public string ServiceURL { get; set; }
         public bool IntegratorButtonHandling { get; set; }
         public GlobalGuiControl GlobalGuiControl { get; } = new GlobalGuiControl();
-        public DocumentMode DocumentMode { get; private set; }
 
         internal VuiController OpenController { get; set; }
 
+        /// <summary>
+        /// The stand-in has one document mode, ping-pong.
+        /// </summary>
         public void SetDocumentMode(DocumentMode mode)
         {
-            DocumentMode = mode;
         }
 
+        /// <summary>
+        /// The stand-in records from the input file alone, so no property changes what it does.
+        /// </summary>
         public void SetProperty(string name, string value)
         {
         }

@@ -9,13 +9,13 @@ namespace Nuance.SpeechAnywhere.WindowsForms
     public class VuiController : IDisposable
     {
         private TextBoxBase m_field;
+        private string m_documentId;
 
         public event Action ProcessingStarted;
         public event Action ProcessingFinished;
 
         public string Language { get; set; }
         public string Topic { get; set; }
-        public string DocumentId { get; private set; }
 
         /// <summary>
         /// The stand-in has a single field, so its id is not needed.
@@ -31,7 +31,7 @@ namespace Nuance.SpeechAnywhere.WindowsForms
 
         public void Open(Control form, string documentId, string documentToken)
         {
-            DocumentId = documentId;
+            m_documentId = documentId;
             SessionInternal.Instance.OpenController = this;
         }
 
@@ -50,7 +50,7 @@ namespace Nuance.SpeechAnywhere.WindowsForms
 
         public void Dispose()
         {
-            Close(DocumentId);
+            Close(m_documentId);
         }
 
         internal void RaiseProcessingStarted() => ProcessingStarted?.Invoke();
