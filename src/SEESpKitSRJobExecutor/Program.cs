@@ -344,8 +344,8 @@ namespace SEESpKitSRJobExecutor
             }
 
             // After a successful conversion only the converted file remains; the source and the
-            // decrypted intermediate are deleted here.
-            cleanUpInputFolder(new[] { inputAudioFile, decryptedAudioFile });
+            // decrypted intermediate are deleted here, unless one of them is the converted file.
+            cleanUpInputFolder(new[] { inputAudioFile, decryptedAudioFile }.Except(new[] { converter.ConvertedAudioFileName }).ToArray());
             return converter.ConvertedAudioFileName;
         }
 
@@ -460,8 +460,8 @@ namespace SEESpKitSRJobExecutor
             }
         }
         /// <summary>
-        /// Maps an exception to a result code. Only ConfigurationErrorsException has a specific
-        /// mapping; null and everything else give UnknownError.
+        /// Maps an exception to a result code. A ConfigurationErrorsException and an
+        /// OutOfMemoryException have specific mappings; null and everything else give UnknownError.
         /// </summary>
         internal static RejectionCode DetermineExitCode(System.Exception ex)
         {
@@ -473,6 +473,10 @@ namespace SEESpKitSRJobExecutor
             try
             {
                 if (ex is ConfigurationErrorsException)
+                {
+                    resultCode = RejectionCode.SpeechKitInternal_UnhandledConfigurationError;
+                }
+                else if (ex is OutOfMemoryException)
                 {
                     resultCode = RejectionCode.SpeechKitInternal_ErrorEvent_OutOfResources;
                 }

@@ -30,16 +30,22 @@ namespace SEESpKitSRJobExecutor.Tests
             }
         }
 
-        [Fact]
-        public void AWavAlreadyInTheTargetFormatIsCopiedAsItIs()
+        /// <summary>
+        /// A dictation that is already a converted file is its own output, and is kept.
+        /// </summary>
+        [Theory]
+        [InlineData("dictation.wav")]
+        [InlineData("dictation.convertedwav")]
+        public void AWavAlreadyInTheTargetFormatIsCopiedAsItIs(string dictation)
         {
             using (var job = new JobRun())
             {
-                JobRun.Tool("ffmpeg", "-loglevel", "error", "-i", job.PathOf(job.Speak("spoken.wav")), "-ac", "1", "-ar", "16000", "-c:a", "pcm_s16le", job.PathOf("dictation.wav"));
-                byte[] original = File.ReadAllBytes(job.PathOf("dictation.wav"));
-                job.WriteJob("dictation.wav").Run(job.JobFile);
+                JobRun.Tool("ffmpeg", "-loglevel", "error", "-i", job.PathOf(job.Speak("spoken.wav")), "-ac", "1", "-ar", "16000", "-c:a", "pcm_s16le", "-f", "wav", job.PathOf(dictation));
+                byte[] original = File.ReadAllBytes(job.PathOf(dictation));
+                job.WriteJob(dictation).Run(job.JobFile);
 
                 job.AssertResult(0);
+                Assert.Contains(JobRun.RecognizedWord, job.Rtf);
                 Assert.Contains("Conversion result: 23 ", job.Output);
                 Assert.Equal(original, File.ReadAllBytes(job.PathOf("dictation.convertedwav")));
             }

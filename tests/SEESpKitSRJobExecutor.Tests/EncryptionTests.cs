@@ -53,6 +53,10 @@ namespace SEESpKitSRJobExecutor.Tests
 
                 job.AssertResult(26);
                 Assert.Equal(new[] { "JobExecutionResults.json" }, job.Files);
+                if (dictation.EndsWith(".dss"))
+                {
+                    Assert.Contains("DecryptInputAudioFile - DecryptDSSFile: SMSPCDecryptDSSFile() has failed.", job.Log);
+                }
             }
         }
     }

@@ -123,11 +123,12 @@ namespace SEESpKitSRJobExecutor.Conversion
             Console.WriteLine("Conversion result: {0} millisecs: {1}", iret, sw.ElapsedMilliseconds);
                         
             // An identical-format result means the source already has the target format. The
-            // source is copied over the output with overwrite, and the result is counted as
-            // success.
+            // source is copied over the output with overwrite, unless the source is that output
+            // already, and the result is counted as success.
             if (iret != 0 && iret == (int)SPCAPIErrorCodes.SPC_ERR_WAVFMT_IDENTICAL)
             {
-                File.Copy(m_sourceAudioFile.FullName, targetAudioFileName, true);
+                if (m_sourceAudioFile.FullName != targetAudioFileName)
+                    File.Copy(m_sourceAudioFile.FullName, targetAudioFileName, true);
                 iret = 0;
             }
 

@@ -180,9 +180,13 @@ namespace SEESpKitSRJobExecutor.Forms
                 Trace.LogErrorC(e, "StartJob");
             }
 
-            // If the session fails to open, performJobFail runs, but StartJob still goes on. Later
-            // steps see _hasFailed set, so they cannot produce a second result.
+            // If the session fails to open, performJobFail has already ended the job, so StartJob
+            // stops here.
             OpenSpeechKitSession();
+            if (_hasFailed)
+            {
+                return;
+            }
 
             // The template must be loaded into the RichTextBox before the VUI controller is bound
             // to it. The cursor is placed after the controller opens, so recognized text is

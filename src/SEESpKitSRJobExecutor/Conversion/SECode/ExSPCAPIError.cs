@@ -25,17 +25,16 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
         }
 
         /// <summary>
-        /// This constructor only stores the message. The error code stays 0 and HResult stays at
+        /// This constructor only sets the message. The error code stays 0 and HResult stays at
         /// the base default, because Init is not called.
         /// </summary>
-        public ExSPCAPIError(String msg)
+        public ExSPCAPIError(String msg) : base(msg)
         {
             m_message = msg;
         }
 
         /// <summary>
-        /// This constructor supplies a fixed default message. Note that m_message is stored
-        /// separately, so Message still returns the base default text.
+        /// This constructor supplies a fixed default message, which Message returns.
         /// </summary>
         public ExSPCAPIError(int iSPCAPIErrorCode) : this(iSPCAPIErrorCode, "SPCAPIErrorException")
         {
@@ -270,12 +269,12 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
         }
 
         /// <summary>
-        /// Prefixes the code name to the base message. When the name was never set, the output
-        /// starts with a space.
+        /// Prefixes the code name to the base text (message, inner exception and stack trace).
+        /// When the name was never set, the output starts with a space.
         /// </summary>
         public override String ToString()
         {
-            return m_iSPCAPIErrorMsg + ' ' + base.Message;
+            return m_iSPCAPIErrorMsg + ' ' + base.ToString();
         }
     }
 }

@@ -33,6 +33,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Shared.Exceptions
 			threadIdentity = info.GetString("threadIdentity");
 			windowsIdentity = info.GetString("windowsIdentity");
 			additionalInformation = (NameValueCollection) info.GetValue("additionalInformation", typeof(NameValueCollection));
+			additionalInfo = info.GetString("additionalInfo");
 		}
 
 		[System.Security.Permissions.SecurityPermissionAttribute(System.Security.Permissions.SecurityAction.Demand, SerializationFormatter=true)]
@@ -45,7 +46,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Shared.Exceptions
 			info.AddValue("threadIdentity", threadIdentity, typeof(string));
 			info.AddValue("windowsIdentity", windowsIdentity, typeof(string));
 			info.AddValue("additionalInformation", additionalInformation, typeof(NameValueCollection));
-			// additionalInfo is written but not read back by the deserializing constructor.
 			info.AddValue("additionalInfo", additionalInfo, typeof(string));
 
 			// Make certain the derived classes  
@@ -137,7 +137,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Shared.Exceptions
             }
             try
             {
-                windowsIdentity = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
+                using (var identity = System.Security.Principal.WindowsIdentity.GetCurrent())
+                {
+                    windowsIdentity = identity.Name;
+                }
             }
             catch (System.Security.SecurityException securityException)
             {
