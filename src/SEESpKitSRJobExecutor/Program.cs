@@ -102,7 +102,7 @@ namespace SEESpKitSRJobExecutor
                 decryptedAudioFile = DecryptInputAudioFile(inputAudioFile, args[1]);
             }
             string convertedAudioFile = ConvertInputAudioFile(inputAudioFile, decryptedAudioFile);
-            CreateWpfApplicationForResourceDictionaryHandling();
+            LoadSpeechKitStyleResourceDictionary();
             // From here on the job parameters point at the converted file, which is the only audio
             // still present in the folder.
             executorParams.SourceDictationFullFileSpec = convertedAudioFile;
@@ -292,14 +292,14 @@ namespace SEESpKitSRJobExecutor
             string decryptedAudioFile = Path.Combine(Path.GetDirectoryName(inputAudioFile), Path.GetFileNameWithoutExtension(inputAudioFile) + "_decrypted" + Path.GetExtension(inputAudioFile));
             try
             {
-                var str = Encryption.I.DecryptString(encryptionPassword);
+                var password = Encryption.I.DecryptString(encryptionPassword);
                 if (Encryption.I.IsEncrypted(inputAudioFile))
                 {
                     var encryptionUtil = new Encryption();
-                    encryptionUtil.DecryptFile(inputAudioFile, decryptedAudioFile, str);
+                    encryptionUtil.DecryptFile(inputAudioFile, decryptedAudioFile, password);
                 } else if (SPCAPIWrapper.IsEncryptedDSSFile(inputAudioFile))
                 {
-                    SPCAPIWrapper.DecryptDSSFile(inputAudioFile, decryptedAudioFile, str);
+                    SPCAPIWrapper.DecryptDSSFile(inputAudioFile, decryptedAudioFile, password);
                 }
                 else
                 {
@@ -353,7 +353,7 @@ namespace SEESpKitSRJobExecutor
         /// <summary>
         /// A failure to load the style dictionary is only logged and does not stop the job.
         /// </summary>
-        private static void CreateWpfApplicationForResourceDictionaryHandling()
+        private static void LoadSpeechKitStyleResourceDictionary()
         {
             Trace.LogEnterC();
             try
@@ -362,7 +362,7 @@ namespace SEESpKitSRJobExecutor
             }
             catch (Exception ex)
             {
-                Trace.LogErrorC(ex, nameof(CreateWpfApplicationForResourceDictionaryHandling));
+                Trace.LogErrorC(ex, nameof(LoadSpeechKitStyleResourceDictionary));
             }
         }
 

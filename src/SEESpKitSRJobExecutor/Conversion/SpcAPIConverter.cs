@@ -63,12 +63,12 @@ namespace SEESpKitSRJobExecutor.Conversion
                 return MainReturnValue.InputFileNameIsEmpty;
             }
 
-            String m_strExtToLower = m_sourceAudioFile.Extension.ToLower();
+            String extensionToLower = m_sourceAudioFile.Extension.ToLower();
             // Because the output extension is ".convertedwav", an output file fed back in as input
             // is still routed to the WAV-to-WAV path.
             ConvertedAudioFileName = Path.ChangeExtension(m_sourceAudioFile.FullName, ".convertedwav");
 
-            return PerformConvert(m_strExtToLower, ConvertedAudioFileName);
+            return PerformConvert(extensionToLower, ConvertedAudioFileName);
         }
 
         private MainReturnValue PerformConvert(String extensionToLower, String targetAudioFileName)

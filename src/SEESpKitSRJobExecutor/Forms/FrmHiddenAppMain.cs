@@ -296,10 +296,10 @@ namespace SEESpKitSRJobExecutor.Forms
                     Trace.LogError("SharedSession_OnShowErrorMessage: skipping calling performJobFailWithSpeechKitError");
                 }
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
                 Trace.LogError($"Unexpected error when trying to close SpKit session and exit with: {reason} - {message}");
-                Trace.LogErrorC(ex3, "sharedSessionOnShowErrorMessageInternalImpl");
+                Trace.LogErrorC(ex, "sharedSessionOnShowErrorMessageInternalImpl");
                 // This is the last resort when error handling itself throws. It releases the
                 // session and ends the process with exit code 2 instead of leaving a hidden window
                 // running.

@@ -15,13 +15,13 @@ namespace SEESpKitSRJobExecutor.Conversion.Extensions
 		/// Never throws; a failure while probing is returned in ExceptionCaught with IsFileExists
 		/// left null, so null means unknown rather than missing.
 		/// </summary>
-		internal static FileExistsResult FileExists(this FileInfo m_sourceAudioFile)
+		internal static FileExistsResult FileExists(this FileInfo fileInfo)
 		{
 			Exception exceptionToReturn = null;
 			bool? fileExists = null;
 			try
 			{
-				fileExists = m_sourceAudioFile.Exists;
+				fileExists = fileInfo.Exists;
 			}
 			catch (Exception ex)
 			{

@@ -13,7 +13,7 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
     public class ExSPCAPIError : System.ApplicationException
     {
         private int m_iSPCAPIErrorCode;
-        private String m_iSPCAPIErrorMsg;
+        private String m_strSPCAPIErrorMsg;
         private String m_strFileName;
         private String m_message;
 
@@ -91,154 +91,154 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
             switch (m_iSPCAPIErrorCode)
             {
                 case (int)SPCAPIErrorCodes.SPC_ERR:
-                    m_iSPCAPIErrorMsg = "SPC_ERR";
+                    m_strSPCAPIErrorMsg = "SPC_ERR";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_NOT_IMPLEMENTED:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_NOT_IMPLEMENTED";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_NOT_IMPLEMENTED";
                     SetErrorCode(_HResults.E_NOTIMPL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_INITIALIZE:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_INITIALIZE";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_INITIALIZE";
                     SetErrorCode(_HResults.SPX_E_NOT_INITIALIZED);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_FILE_NAME:   /* e.g. file name to long */
-                    m_iSPCAPIErrorMsg = "SPC_ERR_FILE_NAME";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_FILE_NAME";
                     SetErrorCode(_HResults.SPX_E_INVALIDFILENAME);
                     break;
                 // The open, write, read and resize failures all map to the same "file used by
                 // another process" HResult, whatever their actual cause.
                 case (int)SPCAPIErrorCodes.SPC_ERR_OPEN_FILE:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_OPEN_FILE";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_OPEN_FILE";
                     SetErrorCode(_HResults.OS_E_FILE_BEING_USED_BY_OTHER_PROCESS_1);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_WRITE_FILE:  /* e.g. file access denied */
-                    m_iSPCAPIErrorMsg = "SPC_ERR_WRITE_FILE";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_WRITE_FILE";
                     SetErrorCode(_HResults.OS_E_FILE_BEING_USED_BY_OTHER_PROCESS_1);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_READ_FILE:   /* e.g. file access denied */
-                    m_iSPCAPIErrorMsg = "SPC_ERR_READ_FILE";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_READ_FILE";
                     SetErrorCode(_HResults.OS_E_FILE_BEING_USED_BY_OTHER_PROCESS_1);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_CHANGE_FILESIZE: /* e.g. file access denied */
-                    m_iSPCAPIErrorMsg = "SPC_ERR_CHANGE_FILESIZE";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_CHANGE_FILESIZE";
                     SetErrorCode(_HResults.OS_E_FILE_BEING_USED_BY_OTHER_PROCESS_1);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_INVALID_COMPRESSIONID:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_INVALID_COMPRESSIONID";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_INVALID_COMPRESSIONID";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_COMPRESSIONID_NOT_SUPPORTED:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_COMPRESSIONID_NOT_SUPPORTED";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_COMPRESSIONID_NOT_SUPPORTED";
                     SetErrorCode(_HResults.COR_E_NOTSUPPORTED);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_MEMORY_ALLOCATION:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_MEMORY_ALLOCATION";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_MEMORY_ALLOCATION";
                     SetErrorCode(_HResults.COR_E_OUTOFMEMORY);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_INVALID_WAVFMT:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_INVALID_WAVFMT";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_INVALID_WAVFMT";
                     SetErrorCode(_HResults.COR_E_UNSUPPORTEDFORMAT);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_WAVFMT_TOO_SMALL:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_WAVFMT_TOO_SMALL";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_WAVFMT_TOO_SMALL";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
                 // This code is reported as an error here, while the converter treats it as success
                 // and copies the file instead.
                 case (int)SPCAPIErrorCodes.SPC_ERR_WAVFMT_IDENTICAL:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_WAVFMT_IDENTICAL";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_WAVFMT_IDENTICAL";
                     SetErrorCode(_HResults.SPX_E_WAVFMT_IDENTICAL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_INVALID_CHUNKINFO:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_INVALID_CHUNKINFO";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_INVALID_CHUNKINFO";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_BUFFER_TOO_SMALL:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_BUFFER_TOO_SMALL";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_BUFFER_TOO_SMALL";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_CHUNK_NOT_EXISTING:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_CHUNK_NOT_EXISTING";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_CHUNK_NOT_EXISTING";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_CONVERT:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_CONVERT";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_CONVERT";
                     SetErrorCode(_HResults.SPX_E_FILE_CONVERSION);
                     break;
                 // The audio quality checks (noise ratio, clipping, too little data, signal level)
                 // have no specific HResult and fall back to E_FAIL.
                 case (int)SPCAPIErrorCodes.SPC_ERR_SNR_TOO_LOW:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_SNR_TOO_LOW";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_SNR_TOO_LOW";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_CLIPPING_TOO_HIGH:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_CLIPPING_TOO_HIGH";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_CLIPPING_TOO_HIGH";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_NOT_ENOUGH_DATA:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_NOT_ENOUGH_DATA";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_NOT_ENOUGH_DATA";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_CHECKSNDQ_OTHER:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_CHECKSNDQ_OTHER";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_CHECKSNDQ_OTHER";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_INVALID_POINTER:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_INVALID_POINTER";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_INVALID_POINTER";
                     SetErrorCode(_HResults.E_POINTER);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_NOTPOCKETWAVFILE:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_NOTPOCKETWAVFILE";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_NOTPOCKETWAVFILE";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_CONSTPASS_TOO_HIGH:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_CONSTPASS_TOO_HIGH";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_CONSTPASS_TOO_HIGH";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_SIGNAL_LEVEL_TOO_LOW:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_SIGNAL_LEVEL_TOO_LOW";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_SIGNAL_LEVEL_TOO_LOW";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_INVALID_PARAMETER:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_INVALID_PARAMETER";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_INVALID_PARAMETER";
                     SetErrorCode(_HResults.COR_E_ARGUMENT);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_FILE_EXISTS:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_FILE_EXISTS";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_FILE_EXISTS";
                     SetErrorCode(_HResults.SPX_E_FILEXISTS);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_INVALID_FILE:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_INVALID_FILE";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_INVALID_FILE";
                     SetErrorCode(_HResults.SPX_E_INVALIDFILE);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_FILE_READONLY:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_FILE_READONLY";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_FILE_READONLY";
                     SetErrorCode(_HResults.SPX_E_FILEREADONLY);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_FILECOPY:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_FILECOPY";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_FILECOPY";
                     SetErrorCode(_HResults.SPX_E_DPM_FILECOPY);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_FILEDELETE:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_FILEDELETE";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_FILEDELETE";
                     SetErrorCode(_HResults.SPX_E_DPM_FILEDELETE);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_CRC:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_CRC";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_CRC";
                     SetErrorCode(_HResults.SPX_E_ERROR_CRC);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_OUT_OF_DISKSPACE:
-                    m_iSPCAPIErrorMsg = "SPC_ERR_OUT_OF_DISKSPACE";
+                    m_strSPCAPIErrorMsg = "SPC_ERR_OUT_OF_DISKSPACE";
                     SetErrorCode(_HResults.SPX_E_OUT_OF_DISK_SPACE);
                     break;
                 case (int)SPCAPIErrorCodes.SPC_ERR_NON_ZENTEVIK_DSS: /* Dss file contains a recording mode type of another vendor */
-                    m_iSPCAPIErrorMsg = "SPC_ERR_NON_ZENTEVIK_DSS"; 
+                    m_strSPCAPIErrorMsg = "SPC_ERR_NON_ZENTEVIK_DSS"; 
                     SetErrorCode(_HResults.SPX_E_NON_ZENTEVIK_DSS);
                     break;
                 // Unlisted native codes get a generic text and E_FAIL rather than throwing.
                 default:
-                    m_iSPCAPIErrorMsg = "Unknown error reported by SPCAPI";
+                    m_strSPCAPIErrorMsg = "Unknown error reported by SPCAPI";
                     SetErrorCode(_HResults.E_FAIL);
                     break;
             }
@@ -265,7 +265,7 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
 
         public String SPCAPIErrorMsg
         {
-            get { return m_iSPCAPIErrorMsg; }
+            get { return m_strSPCAPIErrorMsg; }
         }
 
         /// <summary>
@@ -274,7 +274,7 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
         /// </summary>
         public override String ToString()
         {
-            return m_iSPCAPIErrorMsg + ' ' + base.ToString();
+            return m_strSPCAPIErrorMsg + ' ' + base.ToString();
         }
     }
 }

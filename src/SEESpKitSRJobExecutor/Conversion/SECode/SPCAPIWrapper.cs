@@ -415,14 +415,14 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
             // marshaled into the fixed-size native buffer.
             SMSPC_DPM2_HEADER dpm2Header = getEmptyDPM2DssHeader();
 
-            int _result = SPC_ERR;
-            _result = SMSPCReadDPM2Header(dpm2FilePath, ref dpm2Header);
+            int result = SPC_ERR;
+            result = SMSPCReadDPM2Header(dpm2FilePath, ref dpm2Header);
 
             // Any non-zero result, including SPC_CANCEL, is thrown as ExSPCAPIError together with
             // the file path, so callers never receive a half-read header.
-            if (_result != SPC_OK)
+            if (result != SPC_OK)
             {
-                throw new ExSPCAPIError(_result, "SMSPCReadDPM2Header has failed.", dpm2FilePath);
+                throw new ExSPCAPIError(result, "SMSPCReadDPM2Header has failed.", dpm2FilePath);
             }
 
             return dpm2Header;
