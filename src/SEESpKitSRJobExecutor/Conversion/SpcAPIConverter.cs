@@ -73,9 +73,9 @@ namespace SEESpKitSRJobExecutor.Conversion
 
         private MainReturnValue PerformConvert(String extensionToLower, String targetAudioFileName)
         {
-            // The starting value 10 is what remains if the native call throws, since the exception
-            // is only logged. That case is returned as status 1010.
-            int iret = 10;
+            // The starting value SPC_ERR is what remains if the native call throws, since the
+            // exception is only logged. That case is returned as status 1010.
+            int iret = (int)SPCAPIErrorCodes.SPC_ERR;
 
             Console.WriteLine("Starting to convert {0} file to {1}", extensionToLower, targetAudioFileName);
             
@@ -135,7 +135,7 @@ namespace SEESpKitSRJobExecutor.Conversion
             // Native error codes are offset by 1000 into the MainReturnValue range. For example, a
             // native error 5 becomes status 1005.
             if (iret != 0)
-                return (MainReturnValue)(1000 + iret);
+                return (MainReturnValue)((int)MainReturnValue.SPC_ERR_BASE + iret);
 
             return MainReturnValue.Success;
         }

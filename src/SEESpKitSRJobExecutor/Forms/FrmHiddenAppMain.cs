@@ -98,10 +98,10 @@ namespace SEESpKitSRJobExecutor.Forms
             Load += FrmHiddenAppMain_Load;
             FormClosing += FrmHiddenAppMain_FormClosing;
 
-            // Both timers are created disarmed (due time -1) and are armed only in
+            // Both timers are created disarmed (due time Infinite) and are armed only in
             // StartFinishRecordingTimeoutTimer.
-            m_isRecordingStartedTimer = new System.Threading.Timer(OnRecordingStartedTimerTick, null, -1, -1);          
-            m_isRecordingFinishedOnTimeTimer = new System.Threading.Timer(OnRecordingFinishedTimerTick, null, -1, -1);          
+            m_isRecordingStartedTimer = new System.Threading.Timer(OnRecordingStartedTimerTick, null, Timeout.Infinite, Timeout.Infinite);          
+            m_isRecordingFinishedOnTimeTimer = new System.Threading.Timer(OnRecordingFinishedTimerTick, null, Timeout.Infinite, Timeout.Infinite);          
         }
 
         private void OnRecordingStartedTimerTick(object state)
@@ -301,10 +301,10 @@ namespace SEESpKitSRJobExecutor.Forms
                 Trace.LogError($"Unexpected error when trying to close SpKit session and exit with: {reason} - {message}");
                 Trace.LogErrorC(ex, "sharedSessionOnShowErrorMessageInternalImpl");
                 // This is the last resort when error handling itself throws. It releases the
-                // session and ends the process with exit code 2 instead of leaving a hidden window
+                // session and ends the process with UnknownError instead of leaving a hidden window
                 // running.
                 this.ManagedDisposeSafe(ExecutionResult.FAILED);
-                Environment.Exit(2);
+                Environment.Exit((int)RejectionCode.UnknownError);
             }
         }
 
@@ -402,12 +402,12 @@ namespace SEESpKitSRJobExecutor.Forms
             Trace.LogC("StartFinishRecordingTimeoutTimer", "StartFinishRecordingTimeoutTimer");
 
             // occurs if startRecording callbacks is not called within 30 sec
-            m_isRecordingStartedTimer.Change(TimeSpan.FromSeconds(30), TimeSpan.FromMilliseconds(-1));
+            m_isRecordingStartedTimer.Change(TimeSpan.FromSeconds(30), Timeout.InfiniteTimeSpan);
 
             // The finish timeout scales with the dictation: a 60-second recording fails after 60 +
             // 120 = 180 seconds if it has not completed by then. The timer is never disarmed on
             // success; the job simply closes before it fires.
-            m_isRecordingFinishedOnTimeTimer.Change(TimeSpan.FromSeconds(AudioLengthInSeconds + 120), TimeSpan.FromMilliseconds(-1));
+            m_isRecordingFinishedOnTimeTimer.Change(TimeSpan.FromSeconds(AudioLengthInSeconds + 120), Timeout.InfiniteTimeSpan);
         }
 
         private void performJobFail(RejectionCode errorCode)
@@ -483,7 +483,7 @@ namespace SEESpKitSRJobExecutor.Forms
         /// <summary>
         /// The 2-second close timer gives late processing events time to arrive. A failure in the
         /// meantime stops this timer and sets _hasFailed. A success without any ProcessingFinished
-        /// is treated as a failure with the fixed code 1011.
+        /// is treated as a failure with SpeechKitInternal_ErrorEvent_OutOfResources.
         /// </summary>
         private void m_timCloseTimer_Tick(object sender, EventArgs e)
         {
@@ -499,7 +499,7 @@ namespace SEESpKitSRJobExecutor.Forms
                 {
                     // An unexpected situation, where there was no processing (at least started & finish) infos, but takes so long that the timer elapsed during that...
                     Trace.LogC("Recording finished without any processing started/finished block - failing executor with SpeechKitInternal_ErrorEvent_OutOfResources", "m_timCloseTimer_Tick");
-                    ErrorCode = 1011;
+                    ErrorCode = (int)RejectionCode.SpeechKitInternal_ErrorEvent_OutOfResources;
                     CloseApplication(ExecutionResult.FAILED);
                 }
             }
@@ -599,7 +599,7 @@ namespace SEESpKitSRJobExecutor.Forms
             if (!_isRecognitionStarted && Interlocked.Exchange(ref m_handleRecordingStartedLock, 1) == 0)
             {
                 // disable timer
-                m_isRecordingStartedTimer.Change(-1, -1);
+                m_isRecordingStartedTimer.Change(Timeout.Infinite, Timeout.Infinite);
             }
 
             _isRecording = true;
