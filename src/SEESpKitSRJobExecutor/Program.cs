@@ -76,7 +76,7 @@ namespace SEESpKitSRJobExecutor
 
             // The WPF application object is created up front with explicit shutdown, so closing
             // windows never ends it; ShutdownWpfApplication stops it during exit.
-            var wpfApp = new System.Windows.Application { ShutdownMode = ShutdownMode.OnExplicitShutdown };
+            new System.Windows.Application { ShutdownMode = ShutdownMode.OnExplicitShutdown };
             System.Windows.Application.Current.DispatcherUnhandledException += OnUnhandledWPFApplicationThreadException;
             CheckCommandLineArguments(args);
             string executorInputJsonFile = args[0];
@@ -519,8 +519,7 @@ namespace SEESpKitSRJobExecutor
             { 
                 if (inputAudioFile != null && DirectoryHelper.CommonFastFileExists(inputAudioFile, FileExistsCheckMethod.GetAttributes))
                 {
-                    FileInfo tempImageFileInfo = new FileInfo(inputAudioFile);
-                    Trace.LogC(tempImageFileInfo.Directory.FullName);
+                    Trace.LogC(new FileInfo(inputAudioFile).Directory.FullName);
                     int counter = 0;
                     try
                     {

@@ -51,7 +51,7 @@ namespace SEESpKitSRJobExecutor.Forms
         {
             return new FrmHiddenAppMain
             {
-                DocumentId = jobParams.JobID.ToString(),
+                DocumentId = jobParams.JobID,
                 FileName = jobParams.SourceDictationFullFileSpec,
                 AudioLengthInSeconds = jobParams.AudioLengthInSeconds,
 
@@ -344,8 +344,7 @@ namespace SEESpKitSRJobExecutor.Forms
             Exception openingError = null;
             try
             {
-                string documentId = DocumentId;
-                m_vuiController.Open(this, documentId, DocumentToken);
+                m_vuiController.Open(this, DocumentId, DocumentToken);
             }
             catch (Exception ex)
             {
@@ -661,8 +660,7 @@ namespace SEESpKitSRJobExecutor.Forms
             {
                 // Only the last 10 characters are logged to confirm that there is output without
                 // writing the whole dictation to the trace.
-                string val = "tail end of recognized text: " + richTextBox1?.Text?.Right(10);
-                Trace.LogC(val, "logTailEndOfRecognizedTextSafe");
+                Trace.LogC("tail end of recognized text: " + richTextBox1?.Text?.Right(10), "logTailEndOfRecognizedTextSafe");
             }
             catch(Exception ex)
             {

@@ -12,7 +12,7 @@ namespace SEESpKitSRJobExecutor.Conversion.Exceptions
 		public abstract MainReturnValue ReturnValue { get; }
 
 		public SPCAPIConvBaseException()
-			: this((Exception)null)
+			: this(null)
 		{ 
 		}
 

@@ -415,8 +415,7 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
             // marshaled into the fixed-size native buffer.
             SMSPC_DPM2_HEADER dpm2Header = getEmptyDPM2DssHeader();
 
-            int result = SPC_ERR;
-            result = SMSPCReadDPM2Header(dpm2FilePath, ref dpm2Header);
+            int result = SMSPCReadDPM2Header(dpm2FilePath, ref dpm2Header);
 
             // Any non-zero result, including SPC_CANCEL, is thrown as ExSPCAPIError together with
             // the file path, so callers never receive a half-read header.
@@ -465,7 +464,7 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
         /// </summary>
         public SPCAPIWrapper.SMSPC_DPM2_HEADER getEmptyDPM2DssHeader()
         {
-            SPCAPIWrapper.SMSPC_DPM2_HEADER customDpmHeader = new SPCAPIWrapper.SMSPC_DPM2_HEADER()
+            return new SPCAPIWrapper.SMSPC_DPM2_HEADER()
             {
                 szAuthorId = new byte[ DPM2HEADER_AUTHOR_SIZE],
                 szDictationStartDate = new sbyte[ DPM2HEADER_DATETIME_SIZE],
@@ -492,7 +491,6 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
                 szUserString2 = new byte[ DPM2HEADER_OTHER_SIZE],
                 dwSize = SPCAPIWrapper.DPM2_HEADER_SIZE,
             };
-            return customDpmHeader;
         }
 
         // Converter function for signed char array type to string.
@@ -507,7 +505,7 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
             // Stops at the first NUL or 0xFF byte, so a field padded with either ends there. A
             // negative byte before that point gives an empty string for the whole field rather
             // than a partial one.
-            while (i < iLen && sbyteArray[i] != '\0' && sbyteArray[i] != (sbyte)-1)
+            while (i < iLen && sbyteArray[i] != '\0' && sbyteArray[i] != -1)
             {
                 if (sbyteArray[i] >= 0)
                     byteArray[i] = Convert.ToByte(sbyteArray[i]);
@@ -582,7 +580,7 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
                     }
                 }
                 else
-                    byteArray[i] = (sbyte)(0);
+                    byteArray[i] = 0;
             }
         }
 
@@ -608,7 +606,7 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
                     }
                 }
                 else
-                    byteArray[i] = (byte)(0);
+                    byteArray[i] = 0;
             }
         }
 
@@ -751,7 +749,7 @@ namespace SEESpKitSRJobExecutor.Conversion.SECode
         {
             // Any code other than SPC_OK, including a file that cannot be opened, counts as a
             // wrong password.
-            return SMSPCCheckDSSFilePassword(sDSSFileName, sPassword) == SPC_OK ? true : false;
+            return SMSPCCheckDSSFilePassword(sDSSFileName, sPassword) == SPC_OK;
         }
 
         internal static void DecryptDSSFile(string sSrcDSSFileName, string sDstDSSFileName, string sPassword)

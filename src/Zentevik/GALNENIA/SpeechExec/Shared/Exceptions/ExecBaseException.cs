@@ -110,10 +110,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Shared.Exceptions
             {
                 machineName = System.Environment.MachineName;
             } 
-            catch (System.Security.SecurityException securityException)
+            catch (System.Security.SecurityException)
             {
-				_ = securityException;
-
                 machineName = "Permission Denied";
             } 
             catch
@@ -125,10 +123,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Shared.Exceptions
             {
                 threadIdentity = System.Threading.Thread.CurrentPrincipal.Identity.Name;
             }
-            catch (System.Security.SecurityException securityException)
+            catch (System.Security.SecurityException)
             {
-				_ = securityException;
-
 				threadIdentity = "Permission Denied";
             }
             catch
@@ -142,10 +138,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Shared.Exceptions
                     windowsIdentity = identity.Name;
                 }
             }
-            catch (System.Security.SecurityException securityException)
+            catch (System.Security.SecurityException)
             {
-                _ = securityException;
-
 				windowsIdentity = "Permission Denied";
             }
             catch
@@ -157,10 +151,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Shared.Exceptions
             {
                 appDomainName = System.AppDomain.CurrentDomain.FriendlyName;
             }
-            catch (System.Security.SecurityException securityException)
+            catch (System.Security.SecurityException)
             {
-				_ = securityException;
-
 				appDomainName = "Permission Denied";
             } 
             catch
